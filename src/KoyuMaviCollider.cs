@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class KoyuMaviCollider : MonoBehaviour {
+
+	public GameObject player;
+
+	void OnTriggerEnter2D (Collider2D collider) {
+		string deger = collider.tag.ToString ();
+		Destroy (collider.gameObject);
+
+		// Only KoyuMaviTop scores; any other tag ends the game.
+		if (deger == "KoyuMaviTop") {
+
+			player.SendMessage ("GenerateBall");
+			player.SendMessage ("WinPoint");
+		} else {
+			player.SendMessage ("Lost");
+		}
+		
+	}
+}
