@@ -71,14 +71,10 @@ namespace UnityEngine {
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
-
-		public T GetComponent<T> () {
-			return gameObject.GetComponent<T> ();
-		}
 	}
 
 	public class MonoBehaviour : Component {
-		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
+		public AudioSource audio { get { return gameObject.GetComponent<AudioSource> (); } }
 	}
 
 	public class Transform {
