@@ -301,6 +301,7 @@ public class GameController : MonoBehaviour {
 		finishScore.SetActive (true);
 		finishHighScore.SetActive (true);
 		puan = 0;
+		hiz = 4.5f;
 		
 	}
 	

@@ -150,6 +150,10 @@ public class GameTests {
 		Assert.Equal (4.5f, speed[4]);
 		Assert.Equal (4.7f, speed[5]);
 		Assert.Equal (4.9f, speed[10], 5);
+		Hand (false);
+		Program.Run ("click reStart");
+		Program.Run ("click playButton");
+		Assert.Equal (4.5f, Math.Abs (Ball ().rigidbody2D.velocity.y));
 	}
 
 	[Fact]
