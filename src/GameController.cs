@@ -302,6 +302,8 @@ public class GameController : MonoBehaviour {
 		finishHighScore.SetActive (true);
 		puan = 0;
 		hiz = 4.5f;
+		counter = 0;
+		qTo = qForward;
 		
 	}
 	

@@ -59,6 +59,12 @@ public class GameTests {
 		Assert.Equal (-4.5f * Math.Sign (p.y), Ball ().rigidbody2D.velocity.y);
 		Program.Run ("wait 0.5");
 		Assert.Equal (0, game.transform.rotation.angle);
+		Program.Run ("tap");
+		Hand (false);
+		Program.Run ("click reStart");
+		Program.Run ("click playButton");
+		Program.Run ("wait 0.7");
+		Assert.Equal (0, game.transform.rotation.angle);
 	}
 
 	[Fact]
