@@ -5,11 +5,11 @@ public class KoyuMaviCollider : MonoBehaviour {
 	public GameObject player;
 
 	void OnTriggerEnter2D (Collider2D collider) {
-		string deger = collider.tag.ToString ();
+		string ballName = collider.tag;
 		Destroy (collider.gameObject);
 
 		// Only KoyuMaviTop scores; any other tag ends the game.
-		if (deger == "KoyuMaviTop") {
+		if (ballName == "KoyuMaviTop") {
 
 			player.SendMessage ("GenerateBall");
 			player.SendMessage ("WinPoint");
