@@ -190,12 +190,12 @@ public class GameController : MonoBehaviour {
 	void GenerateBall () {
 
 		// Spawns at the top or bottom edge of the orthographic view with about even odds.
-		float ofsetY = camera.orthographicSize;
+		float offsetY = camera.orthographicSize;
 		float deger = UnityEngine.Random.Range (1f, 2f);
-		string m = "ust";
+		string edge = "ust";
 		if (deger > 1.5) {	
-			ofsetY = -1f * ofsetY;
-			m = "alt";
+			offsetY = -1f * offsetY;
+			edge = "alt";
 		}
 
 
@@ -208,9 +208,9 @@ public class GameController : MonoBehaviour {
 		}
 
 		// Prefab names must match assets under Resources and the tag KoyuMaviCollider checks.
-		GameObject star = Resources.Load (topcik) as GameObject; 
-		GameObject clone = Instantiate (star, new Vector3 (0, ofsetY, 0), transform.rotation) as GameObject;
-		if (m == "ust") {
+		GameObject ballPrefab = Resources.Load (topcik) as GameObject; 
+		GameObject clone = Instantiate (ballPrefab, new Vector3 (0, offsetY, 0), transform.rotation) as GameObject;
+		if (edge == "ust") {
 			clone.rigidbody2D.velocity = (Vector3.down * hiz);
 		} else {
 			clone.rigidbody2D.velocity = (Vector3.up * hiz);
