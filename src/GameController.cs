@@ -181,8 +181,8 @@ public class GameController : MonoBehaviour {
 		} else {
 			// The idle spin makes one full turn every 5 seconds, e.g. 2.5 s elapsed gives 180
 			// degrees.
-			float t = (Time.time - timestamp) / 5f * 360f;
-			transform.rotation = Quaternion.AngleAxis (t, Vector3.forward);
+			float angle = (Time.time - timestamp) / 5f * 360f;
+			transform.rotation = Quaternion.AngleAxis (angle, Vector3.forward);
 		}
 	}
 	
